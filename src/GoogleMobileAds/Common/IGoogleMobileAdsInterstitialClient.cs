@@ -1,0 +1,19 @@
+#region
+
+
+#endregion
+
+namespace GoogleMobileAds.Common
+{
+    internal interface IGoogleMobileAdsInterstitialClient
+    {
+        void CreateInterstitialAd(string adUnitId);
+        void LoadAd(GoogleMobileAds.Api.AdRequest request);
+        /// <summary>
+        /// Lets callers check readiness before calling ShowInterstitial.
+        /// </summary>
+        bool IsLoaded();
+        void ShowInterstitial();
+        void DestroyInterstitial();
+    }
+}
