@@ -708,7 +708,7 @@ public class PlayArea : MonoBehaviour
 		Vector3 pos = UserCar[PlayerPrefs.GetInt("MyCar")].transform.position;
 		// Places this camera rig 3 units above the car's start point.
 		transform.position = new Vector3(pos.x,pos.y+3f,pos.z);
-		transform.rotation = UserCar[b].transform.rotation;
+		transform.rotation = UserCar[PlayerPrefs.GetInt("MyCar")].transform.rotation;
 		
 		int txvm = PlayerPrefs.GetInt("soundImage");
 		if(txvm != 1)
