@@ -33,10 +33,10 @@ namespace UnityEngine
 
 		public bool isPlaying { get; private set; }
 
+		// Starts the sound, or starts it again from the beginning.
 		public void Play ()
 		{
-			if (!isPlaying)
-				Host.Say ("[audio] " + name + " play");
+			Host.Say ("[audio] " + name + " play");
 			isPlaying = true;
 		}
 

@@ -85,11 +85,13 @@ namespace UnityEngine
 					routines.Remove (r);
 				else if (!r.stopped && frame > r.after && now >= r.until)
 					Step (r);
+			// An overlap ends when either side is deactivated.
 			foreach (GameObject[] pair in overlaps.ToArray ())
 				if (pair[0].activeInHierarchy && pair[1].activeInHierarchy) {
 					Message (pair[0], "OnTriggerStay", pair[1].GetComponent<Collider> ());
 					Message (pair[1], "OnTriggerStay", pair[0].GetComponent<Collider> ());
-				}
+				} else
+					overlaps.Remove (pair);
 			Input.down.Clear ();
 			if (pending != null) {
 				string scene = pending;

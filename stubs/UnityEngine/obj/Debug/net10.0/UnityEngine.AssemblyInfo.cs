@@ -13,7 +13,7 @@ using System.Reflection;
 [assembly: System.Reflection.AssemblyCompanyAttribute("UnityEngine")]
 [assembly: System.Reflection.AssemblyConfigurationAttribute("Debug")]
 [assembly: System.Reflection.AssemblyFileVersionAttribute("1.0.0.0")]
-[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+93363d006d94ce942de229f5092131405c31454b")]
+[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+3c1a23e390b339714615b37de55334dd9a653c6c")]
 [assembly: System.Reflection.AssemblyProductAttribute("UnityEngine")]
 [assembly: System.Reflection.AssemblyTitleAttribute("UnityEngine")]
 [assembly: System.Reflection.AssemblyVersionAttribute("1.0.0.0")]
