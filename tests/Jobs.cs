@@ -73,7 +73,7 @@ public class Jobs : Session
 		proxy.Start ();
 		Task answer = Task.Run (() => {
 			using (TcpClient client = proxy.AcceptTcpClient ()) {
-				client.GetStream ().Read (new byte[4096], 0, 4096);
+				client.GetStream ().ReadAtLeast (new byte[4096], 1, false);
 				client.GetStream ().Write (Encoding.ASCII.GetBytes ("HTTP/1.1 200 OK\r\nContent-Length: 0\r\nConnection: close\r\n\r\n"));
 			}
 		});

@@ -70,26 +70,11 @@ namespace GoogleMobileAds.Api
 		public string Message { get; set; }
 	}
 
-	public class BannerView : IAdListener
+	// The events of both kinds of ad, raised by their client.
+	public abstract class AdView : IAdListener
 	{
-		readonly IGoogleMobileAdsBannerClient client;
-
 		public event EventHandler<EventArgs> AdLoaded, AdOpened, AdClosing, AdClosed, AdLeftApplication;
 		public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad;
-
-		public BannerView (string adUnitId, AdSize adSize, AdPosition position)
-		{
-			client = new AdClient (this);
-			client.CreateBannerView (adUnitId, adSize, position);
-		}
-
-		public void LoadAd (AdRequest request) => client.LoadAd (request);
-
-		public void Show () => client.ShowBannerView ();
-
-		public void Hide () => client.HideBannerView ();
-
-		public void Destroy () => client.DestroyBannerView ();
 
 		void IAdListener.FireAdLoaded () => AdLoaded?.Invoke (this, EventArgs.Empty);
 
@@ -104,12 +89,28 @@ namespace GoogleMobileAds.Api
 		void IAdListener.FireAdLeftApplication () => AdLeftApplication?.Invoke (this, EventArgs.Empty);
 	}
 
-	public class InterstitialAd : IAdListener
+	public class BannerView : AdView
+	{
+		readonly IGoogleMobileAdsBannerClient client;
+
+		public BannerView (string adUnitId, AdSize adSize, AdPosition position)
+		{
+			client = new AdClient (this);
+			client.CreateBannerView (adUnitId, adSize, position);
+		}
+
+		public void LoadAd (AdRequest request) => client.LoadAd (request);
+
+		public void Show () => client.ShowBannerView ();
+
+		public void Hide () => client.HideBannerView ();
+
+		public void Destroy () => client.DestroyBannerView ();
+	}
+
+	public class InterstitialAd : AdView
 	{
 		readonly IGoogleMobileAdsInterstitialClient client;
-
-		public event EventHandler<EventArgs> AdLoaded, AdOpened, AdClosing, AdClosed, AdLeftApplication;
-		public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad;
 
 		public InterstitialAd (string adUnitId)
 		{
@@ -124,17 +125,5 @@ namespace GoogleMobileAds.Api
 		public void Show () => client.ShowInterstitial ();
 
 		public void Destroy () => client.DestroyInterstitial ();
-
-		void IAdListener.FireAdLoaded () => AdLoaded?.Invoke (this, EventArgs.Empty);
-
-		void IAdListener.FireAdFailedToLoad (string message) => AdFailedToLoad?.Invoke (this, new AdFailedToLoadEventArgs { Message = message });
-
-		void IAdListener.FireAdOpened () => AdOpened?.Invoke (this, EventArgs.Empty);
-
-		void IAdListener.FireAdClosing () => AdClosing?.Invoke (this, EventArgs.Empty);
-
-		void IAdListener.FireAdClosed () => AdClosed?.Invoke (this, EventArgs.Empty);
-
-		void IAdListener.FireAdLeftApplication () => AdLeftApplication?.Invoke (this, EventArgs.Empty);
 	}
 }

@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine's UI components: each prints a screen line when what it shows changes.
-using System.Globalization;
-
 namespace UnityEngine.UI
 {
 	public class Text : Behaviour
@@ -51,7 +49,7 @@ namespace UnityEngine.UI
 			{
 				float v = Mathf.Clamp (value, 0, 1);
 				if (this.value != v)
-					Host.Say ("[bar] " + name + " " + v.ToString ("0.00", CultureInfo.InvariantCulture));
+					Host.Say ("[bar] " + name + " " + Vector2.F (v));
 				this.value = v;
 			}
 		}
