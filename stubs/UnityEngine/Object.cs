@@ -33,13 +33,7 @@ namespace UnityEngine
 			return copy;
 		}
 
-		public static void Destroy (Object o)
-		{
-			if (o is GameObject g)
-				Host.Destroy (g);
-			else if (o is Component c)
-				c.gameObject.components.Remove (c);
-		}
+		public static void Destroy (Object o) => Host.Destroy ((GameObject)o);
 
 		public static void DontDestroyOnLoad (Object o) => Host.Root (o as GameObject ?? ((Component)o).gameObject).kept = true;
 	}
@@ -123,7 +117,7 @@ namespace UnityEngine
 
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
 
-		internal override bool Alive => gameObject.Alive && gameObject.components.Contains (this);
+		internal override bool Alive => gameObject.Alive;
 
 		public T GetComponent<T> () => gameObject.GetComponent<T> ();
 
