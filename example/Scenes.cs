@@ -63,7 +63,7 @@ public static class Scenes
 		for (int i = 0; i < 4; i++)
 			At (Obj ("ResetPoint" + (i + 1), resets), corners[2 * i], 0, corners[2 * i + 1]);
 		play.Joystick = At (Obj ("Joystick"), 1100, 150, 0);
-		Transform stick = Obj ("Stick", play.Joystick).AddComponent<Stick> ().transform;
+		Transform stick = At (Obj ("Stick", play.Joystick), 0, 0, 0).AddComponent<Stick> ().transform;
 
 		play.UserCar = new GameObject[5];
 		play.CameraFront = new Camera[5];

@@ -130,7 +130,7 @@ public class Jobs : Session
 	[Fact]
 	public void StartingALevelSetsCountdownPosePointsPassengersTrafficAndEngine ()
 	{
-		Open ("PlayArea", "move ALL_AI_CARS/AI_Car1 0 0 0", "click MainCamera level1", "wait 1.02");
+		Open ("SelectController", "click SelectController button", "wait 0.04", "move ALL_AI_CARS/AI_Car1 0 0 0", "click MainCamera level1", "wait 1.02");
 		PlayArea play = Get<PlayArea> ("MainCamera");
 		Assert.Contains ("[text] timerM 01\n[text] timerS 15", Shown);
 		Assert.Contains ("[audio] CarEngine play", Shown);

@@ -83,7 +83,9 @@ public class Rules : Session
 	public void WheelAndStickSteerByTheDragAndCentreOnRelease (int controller, string control, int x, int y, float angle)
 	{
 		PlayerPrefs.SetInt ("Controller", controller);
-		CarDriver car = Level (1, "drag " + control + " " + x + " " + y, "wait 0.06").UserCar[0].GetComponent<CarDriver> ();
+		CarDriver car = Level (1, "wait 0.02").UserCar[0].GetComponent<CarDriver> ();
+		Assert.Equal (0, car.FrontLeftWheel.steerAngle);
+		Do ("drag " + control + " " + x + " " + y, "wait 0.06");
 		Assert.Equal (angle, car.FrontLeftWheel.steerAngle, 3);
 		Do ("release " + control, "wait 0.06");
 		Assert.Equal (0, car.FrontRightWheel.steerAngle);

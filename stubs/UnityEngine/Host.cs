@@ -62,6 +62,17 @@ namespace UnityEngine
 			}
 			Say ("[scene] " + scene);
 			Wake (objects.ToArray ());
+			Start ();
+		}
+
+		// Start, once, for each script that is ready and not yet started.
+		static void Start ()
+		{
+			foreach (MonoBehaviour b in Live ())
+				if (!b.started && Ready (b)) {
+					b.started = true;
+					Send (b, "Start");
+				}
 		}
 
 		public static void Frame (float seconds)
@@ -71,11 +82,7 @@ namespace UnityEngine
 			frame++;
 			Input.down = Input.coming;
 			Input.coming = new HashSet<KeyCode> ();
-			foreach (MonoBehaviour b in Live ())
-				if (!b.started && Ready (b)) {
-					b.started = true;
-					Send (b, "Start");
-				}
+			Start ();
 			foreach (string message in new[] { "Update", "LateUpdate" })
 				foreach (MonoBehaviour b in Live ())
 					if (Ready (b))
