@@ -61,7 +61,7 @@ public class AICar : MonoBehaviour {
 		path = new List<Transform>();
 		foreach (Transform path_obj in path_objs)
 		{
-			if (path_obj != transform)
+			if (path_obj != pathGroup)
 				path.Add(path_obj);
 		}
 	}

@@ -73,7 +73,7 @@ public class CarDriver : MonoBehaviour
 		 path = new List<Transform>();
 		foreach (Transform path_obj in path_objs)
 		{
-			if (path_obj != transform)
+			if (path_obj != ResetPoint)
 			{
 				path_objs = ResetPoint.GetComponentsInChildren<Transform>();
 				path.Add(path_obj);
@@ -204,7 +204,7 @@ public class CarDriver : MonoBehaviour
 					RearRightWheel.motorTorque = revMaxTroque * -1;
 					FrontLeftWheel.motorTorque = revMaxTroque * -1;
 					FrontRightWheel.motorTorque = revMaxTroque * -1;
-					rb.AddForce (transform.up * (revMaxTroque * -1));
+					rb.AddForce (transform.right * (revMaxTroque * -1));
 				}
 			} else {
 				RearLeftWheel.motorTorque = 0;
@@ -399,7 +399,7 @@ public class CarDriver : MonoBehaviour
 
 	/// <summary>
 	/// Moves the car to the nearest reset point and faces it toward the following one, wrapping to
-	/// index 0 at the end.
+	/// the first point (index 1, after ResetPoint itself) at the end.
 	/// </summary>
 	public void ResetCar()
 	{
@@ -428,7 +428,7 @@ public class CarDriver : MonoBehaviour
 		targetTransform++;
 		
 		if (targetTransform >= path_objs.Length)
-			targetTransform = 0;
+			targetTransform = 1;
 
 		this.transform.position = closestTransform.position ;
 		this.transform.LookAt (path_objs [targetTransform]);

@@ -468,6 +468,7 @@ public class PlayArea : MonoBehaviour
 		VolumeONOFF();
 		
 		park = false;
+		StopCoroutine("ptimer");
 		supposelevelfail = true;
 		parkingbarshow.SetActive(false);
 		// health is 0 here, so the meter shows empty.
@@ -1085,10 +1086,11 @@ public class PlayArea : MonoBehaviour
 	{
 		enabled = true;
 		ClickSound();
-		// Level completion already advanced "ParkingPlace", so stepping back one replays the level
-		// just finished.
+		// Level completion advanced "ParkingPlace" unless the level just finished was the last, whose
+		// checkpoints are still the active ones; stepping back one replays the level just finished.
 		int tempsunlockLevel = PlayerPrefs.GetInt("ParkingPlace");
-		tempsunlockLevel--;
+		if(!LevelCheckPoints[tempsunlockLevel-1].gameObject.activeSelf)
+			tempsunlockLevel--;
 		PlayerPrefs.SetInt("ParkingPlace", tempsunlockLevel);
 		LevelCompletedAlert.enabled = false;
 		GeneralDeclaration();

@@ -76,6 +76,7 @@ public class SelectCar : MonoBehaviour
 		
 		if (Input.GetKeyDown(KeyCode.LeftArrow))
      		 ShowPrevious();
+		PlayerPrefs.SetInt("MyCar", _currentID);
 	}
 
 	//-------------------------------------------------------------------

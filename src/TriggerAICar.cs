@@ -5,6 +5,8 @@ using UnityEngine;
 /// </summary>
 public class TriggerAICar : MonoBehaviour {
 	public GameObject AICarObject;
+	// Tagged objects now inside the zone.
+	private int inside;
 
 
 
@@ -21,6 +23,8 @@ public class TriggerAICar : MonoBehaviour {
 	void OnTriggerEnter(Collider other)
 	{
 		AICar AICarScript = AICarObject.GetComponent<AICar>();
+		if(other.gameObject.tag == "UserCar" || other.gameObject.tag == "AICharacter")
+			inside++;
 		// Only "UserCar" honks. Both tags freeze all position axes and rotation and put 1000 brake
 		// torque on every wheel.
 		if(other.gameObject.tag == "UserCar")
@@ -53,12 +57,18 @@ public class TriggerAICar : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Mirrors entry. Either tag leaving releases the car, even if another tagged object is still
-	/// in the zone.
+	/// Mirrors entry. The car is released when the last tagged object leaves the zone; the horn
+	/// stops when the player's car leaves.
 	/// </summary>
 	void OnTriggerExit(Collider other)
 	{
 		AICar AICarScript = AICarObject.GetComponent<AICar>();
+		if((other.gameObject.tag == "UserCar" || other.gameObject.tag == "AICharacter") && --inside > 0)
+		{
+			if(other.gameObject.tag == "UserCar")
+				GameObject.Find("forSound").GetComponent<BGSound>().HornStop();
+			return;
+		}
 		if(other.gameObject.tag == "UserCar")
 		{
 			AICarScript.run = true;

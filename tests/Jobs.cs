@@ -215,8 +215,9 @@ public class Jobs : Session
 		Assert.Contains ("[canvas] Pause on", Shown);
 		Do ("click MainCamera ResumeClick", "wait 1");
 		Assert.Equal (72, play.i);
-		Do ("click MainCamera PauseClick", "click MainCamera RestartClick");
-		Assert.Equal (75, play.i);
+		Do (Finish.Take (6).Append ("wait 0.5").ToArray ());
+		Do ("click MainCamera PauseClick", "click MainCamera RestartClick", "wait 1.5");
+		Assert.Equal ((74, 0, 0f), (play.i, play.ChangeTargetTransform, play.health));
 		Do (Finish);
 		Do ("click MainCamera RetryClick");
 		Assert.Equal ((1, 75), (PlayerPrefs.GetInt ("ParkingPlace"), play.i));
@@ -225,6 +226,11 @@ public class Jobs : Session
 		Assert.Equal (80, play.i);
 		Do ("click MainCamera selectlevelclick");
 		Assert.Contains ("[canvas] SelectLevel on", Shown);
+		PlayerPrefs.SetInt ("unlockLevel", 20);
+		Do ("click MainCamera level20");
+		Do (Finish);
+		Do ("click MainCamera RetryClick");
+		Assert.Equal (20, PlayerPrefs.GetInt ("ParkingPlace"));
 		Do ("click MainCamera HomeClick", "wait 0.04");
 		Assert.Contains ("[scene] Loading\n[scene] ChooseCar", Shown);
 	}
@@ -275,7 +281,7 @@ public class Jobs : Session
 	[Fact]
 	public void TrafficFollowsItsPathAndStopsForTheBusAndPedestrians ()
 	{
-		Level (1, "move ALL_AI_CARS/AI_Car1 -38 -6.5 56", "wait 0.02");
+		Level (1, "move ALL_AI_CARS/AI_Car1 -38 -6.5 71", "wait 0.02");
 		AICar car = Get<AICar> ("ALL_AI_CARS/AI_Car1");
 		Assert.Equal (30, car.FrontLeftWheel.steerAngle, 3);
 		Assert.Equal ((20f, 5f), (car.RearLeftWheel.motorTorque, car.topSpeed));
@@ -289,6 +295,11 @@ public class Jobs : Session
 		Do ("enter StopZone1 Pedestrian");
 		Assert.False (car.run);
 		Assert.EndsWith ("[audio] Horn stop", Shown.Trim ());
+		Do ("enter StopZone1 UserCar1", "exit StopZone1 UserCar1");
+		Assert.False (car.run);
+		Assert.EndsWith ("[audio] Horn stop", Shown.Trim ());
+		Do ("exit StopZone1 Pedestrian");
+		Assert.True (car.run);
 	}
 
 	[Fact]

@@ -119,10 +119,11 @@ public class Rules : Session
 		Assert.Equal ((0f, 30f), (car.FrontLeftWheel.motorTorque, car.FrontLeftWheel.brakeTorque));
 	}
 
-	// The last point faces the first entry of the path, the ResetPoints object itself.
+	// The last point faces the first; the ResetPoints object itself is no point.
 	[Theory]
 	[InlineData (-27, -9, -28, -10, 1, 0)]
-	[InlineData (11, 21, 10, 20, -0.447f, -0.894f)]
+	[InlineData (11, 21, 10, 20, -1, 0)]
+	[InlineData (1, 1, 10, -10, 0, 1)]
 	public void ResetPutsTheBusOnTheNearestPointFacingTheNext (float x, float z, float px, float pz, float fx, float fz)
 	{
 		Transform bus = Level (1, "move UserCar1 " + x + " -6.5 " + z, "click MainCamera ResetCar").UserCar[0].transform;
@@ -135,7 +136,7 @@ public class Rules : Session
 	{
 		Level (1);
 		AICar car = Get<AICar> ("ALL_AI_CARS/AI_Car1");
-		car.curentObj = 3;
+		car.curentObj = 2;
 		Do ("move ALL_AI_CARS/AI_Car1 -35 -6.5 104", "wait 0.02");
 		Assert.Equal ((0, 5f), (car.curentObj, car.topSpeed));
 		Do ("move ALL_AI_CARS/AI_Car1 -35 -6.5 104 0 0 3", "wait 0.02");
