@@ -38,7 +38,7 @@ public class CarDriver : MonoBehaviour
 	public Vector3 centerofMass1;
 	public Rigidbody rb;
 	int r2;
-	float x;
+	float stickX;
 	public Transform FL;
 	public Transform RL;
 	public Transform FR;
@@ -92,11 +92,11 @@ public class CarDriver : MonoBehaviour
 		wheelPossision();
 		
 		
-		int controller1 = PlayerPrefs.GetInt ("Controller");
-		if (controller1 == 3) {
+		int controller = PlayerPrefs.GetInt ("Controller");
+		if (controller == 3) {
 			
 			// The on-screen stick's local x steers only under controller 3.
-			x = stick.localPosition.x;
+			stickX = stick.localPosition.x;
 		}
 	}
 	/// <summary>
@@ -294,7 +294,7 @@ public class CarDriver : MonoBehaviour
 			
 			FrontLeftWheel.steerAngle = currentsteer;
 			FrontRightWheel.steerAngle = currentsteer;
-			currentsteer = x * 40;
+			currentsteer = stickX * 40;
 		}
 		
 		
@@ -362,21 +362,21 @@ public class CarDriver : MonoBehaviour
 	/// A stop of under 1 km/h inside the marker opens the parking bar once; any movement resets
 	/// health, b and the ptimer coroutine.
 	/// </summary>
-	private void gethited(){
+	private void checkParking(){
 		if((int)speed==0)
 		{
 			if (hited == true) {
 			
-			GameObject FpointTo= GameObject.Find("MainCamera");
-			PlayArea PA = FpointTo.GetComponent<PlayArea>();
+			GameObject mainCamera= GameObject.Find("MainCamera");
+			PlayArea PA = mainCamera.GetComponent<PlayArea>();
 			PA.park = true;
 			PA.parkingbarshow.SetActive(true);
 				hited = false;
 			}
 		}
 		else{
-			GameObject FpointTo = GameObject.Find ("MainCamera");
-			PlayArea PA = FpointTo.GetComponent<PlayArea> ();
+			GameObject mainCamera = GameObject.Find ("MainCamera");
+			PlayArea PA = mainCamera.GetComponent<PlayArea> ();
 			PA.park = false;
 			PA.parkingbarshow.SetActive(false);
 			PA.health = 0;
@@ -417,11 +417,11 @@ public class CarDriver : MonoBehaviour
 		}
 
 		int targetTransform = 0;
-		string clo_name = closestTransform.name;
+		string closestName = closestTransform.name;
 		for (int i = 0; i < path_objs.Length; i++)
 		{
 			// Matches by name, so duplicate names pick the last match.
-			if (path_objs[i].name == clo_name)
+			if (path_objs[i].name == closestName)
 				targetTransform = i;
 		}
 		
@@ -441,17 +441,17 @@ public class CarDriver : MonoBehaviour
 
 		// Hitting a Building, an AICAR, or a child of a Building sets PlayArea.il.
 		if (other.gameObject.tag == "Building") {
-			GameObject FpointTo = GameObject.Find ("MainCamera");
-			PlayArea PA = FpointTo.GetComponent<PlayArea> ();
+			GameObject mainCamera = GameObject.Find ("MainCamera");
+			PlayArea PA = mainCamera.GetComponent<PlayArea> ();
 			PA.il = true;
 			
 		} else if (other.gameObject.tag == "AICAR") {
-			GameObject FpointTo = GameObject.Find ("MainCamera");
-			PlayArea PA = FpointTo.GetComponent<PlayArea> ();
+			GameObject mainCamera = GameObject.Find ("MainCamera");
+			PlayArea PA = mainCamera.GetComponent<PlayArea> ();
 			PA.il = true;
 		} else if (other.gameObject.transform.parent != null && other.gameObject.transform.parent.tag == "Building") {
-			GameObject FpointTo = GameObject.Find("MainCamera");
-			PlayArea PA = FpointTo.GetComponent<PlayArea>();
+			GameObject mainCamera = GameObject.Find("MainCamera");
+			PlayArea PA = mainCamera.GetComponent<PlayArea>();
 			PA.il = true;
 		}
 	}
@@ -461,16 +461,16 @@ public class CarDriver : MonoBehaviour
 	void OnTriggerStay(Collider other) {
 
 		if (other.gameObject.tag == "CharacterPoint") {
-			gethited();
+			checkParking();
 		} else if (other.gameObject.tag == "FinishPoint") {
 			
-			GameObject FpointTo = GameObject.Find ("MainCamera");
-			PlayArea PA = FpointTo.GetComponent<PlayArea>();
+			GameObject mainCamera = GameObject.Find ("MainCamera");
+			PlayArea PA = mainCamera.GetComponent<PlayArea>();
 			PA.CTT();
 		} else if (other.gameObject.tag == "CheckPoint") {
 			
-			GameObject FpointTo = GameObject.Find ("MainCamera");
-			PlayArea PA = FpointTo.GetComponent<PlayArea>();
+			GameObject mainCamera = GameObject.Find ("MainCamera");
+			PlayArea PA = mainCamera.GetComponent<PlayArea>();
 			PA.CTT();
 		}
 

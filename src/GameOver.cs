@@ -10,8 +10,8 @@ public class GameOver : MonoBehaviour {
 	public RawImage starsT;
 	public int starscore;
 	public int tTime;
-	private bool gme1;
-	private bool gme2;
+	private bool starsShown;
+	private bool timeShown;
 
 	/// <summary>
 	/// Hidden until gameover() runs.
@@ -25,32 +25,32 @@ public class GameOver : MonoBehaviour {
 	/// advert and pause happen only once.
 	/// </summary>
 	void Update(){
-		if(gme1 && gme2){
+		if(starsShown && timeShown){
 			int i=UnityEngine.Random.Range(0,2);
 			if(i==0){
 		GameObject ob = GameObject.Find ("Add");
-		GoogleMobileAdsDemoScript SoundObject = ob.GetComponent<GoogleMobileAdsDemoScript> ();
-		SoundObject.showI();
+		GoogleMobileAdsDemoScript AdScript = ob.GetComponent<GoogleMobileAdsDemoScript> ();
+		AdScript.showI();
 		}else if(i==1){
 			GameObject ob = GameObject.Find ("Add");
-			GoogleMobileAdsDemoScript SoundObject = ob.GetComponent<GoogleMobileAdsDemoScript> ();
-			SoundObject.showIV();
+			GoogleMobileAdsDemoScript AdScript = ob.GetComponent<GoogleMobileAdsDemoScript> ();
+			AdScript.showIV();
 		}else{
 			GameObject ob = GameObject.Find ("Add");
-			GoogleMobileAdsDemoScript SoundObject = ob.GetComponent<GoogleMobileAdsDemoScript> ();
-			SoundObject.showI();
+			GoogleMobileAdsDemoScript AdScript = ob.GetComponent<GoogleMobileAdsDemoScript> ();
+			AdScript.showI();
 			}
 		// Pausing only after both animations end matters, because WaitForSeconds uses scaled time
 		// and would stall at a time scale of zero.
 		Time.timeScale=0;
-		gme1=false;
-		gme2=false;
+		starsShown=false;
+		timeShown=false;
 			}
 		}
 
 	public void gameover(){
-		int ss = PlayerPrefs.GetInt ("soundImage");
-		if (ss != 1) {
+		int soundImage = PlayerPrefs.GetInt ("soundImage");
+		if (soundImage != 1) {
 			GameObject ob=GameObject.Find("forSound");
 			BGSound SoundObject=ob.GetComponent<BGSound>();
 			SoundObject.bgStop();
@@ -98,15 +98,15 @@ public class GameOver : MonoBehaviour {
 		for(int b=0;b<a;b++){
 			// stars needs at least three textures, since the rating can be three.
 			starsT.texture=stars[b];
-			int ss = PlayerPrefs.GetInt ("soundImage");
-			if (ss != 1) {
+			int soundImage = PlayerPrefs.GetInt ("soundImage");
+			if (soundImage != 1) {
 				GameObject ob=GameObject.Find("forSound");
 				BGSound SoundObject=ob.GetComponent<BGSound>();
 				SoundObject.StarSound.Play();
 				}
 			yield return new WaitForSeconds(.7f);
 			}
-		gme1=true;
+		starsShown=true;
 		StopCoroutine("StarImages");
 		}
 
@@ -122,7 +122,7 @@ public class GameOver : MonoBehaviour {
 			yield return new WaitForSeconds(.01f);
 			YourTime.text =minutes1.ToString("00")+":"+i.ToString("00");
 			}
-		gme2=true;
+		timeShown=true;
 		StopCoroutine("BestTimer");
 		}
 	}

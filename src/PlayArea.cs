@@ -11,7 +11,7 @@ using System.Collections.Generic;
 public class PlayArea : MonoBehaviour
 
 {
-	private CarCamera jsScript;
+	private CarCamera carCamera;
 	public GameObject[] UserCar;
 	public Canvas Pause, LevelFailedAlert, LevelCompletedAlert, PlayAreaMenu, SelectLevel;
 	public RawImage Wheel, Left, Right;
@@ -36,7 +36,7 @@ public class PlayArea : MonoBehaviour
 	public bool wait = true;
 	
 	//	:PARKING VARIABLE:
-	private int cc;
+	private int cameraMode;
 	public Transform[] Target;
 	public List<Transform> Points, Characters;
 	public Transform[] LevelCheckPoints;
@@ -131,8 +131,8 @@ public class PlayArea : MonoBehaviour
 	/// </summary>
 	void setLockTexture() // Hide lock texture on unlocked levels
 	{
-		int pa = PlayerPrefs.GetInt("unlockLevel");
-		for(int i=0; i<pa; i++)
+		int unlocked = PlayerPrefs.GetInt("unlockLevel");
+		for(int i=0; i<unlocked; i++)
 		{
 			locks[i].enabled = false;
 		}
@@ -145,11 +145,11 @@ public class PlayArea : MonoBehaviour
 	/// </summary>
 	void setStars()
 	{
-		int pa = PlayerPrefs.GetInt("unlockLevel");
-		for(int i=0; i<pa; i++)
+		int unlocked = PlayerPrefs.GetInt("unlockLevel");
+		for(int i=0; i<unlocked; i++)
 		{
-			int temp = PlayerPrefs.GetInt("StarScore"+(i+1));
-			StarsC[i].texture = starT[temp];
+			int stars = PlayerPrefs.GetInt("StarScore"+(i+1));
+			StarsC[i].texture = starT[stars];
 		}
 	}
 	
@@ -443,21 +443,21 @@ public class PlayArea : MonoBehaviour
 		move.reverse = false;
 		ReverseDown = true;
 		
-		jsScript = GetComponent<CarCamera>();
+		carCamera = GetComponent<CarCamera>();
 		
 		if(PlayerPrefs.GetInt("MyCar") == 2 || PlayerPrefs.GetInt("MyCar") == 3)
 		{
-			jsScript.distance = 2.5f;
-			jsScript.height = 0.8f;
+			carCamera.distance = 2.5f;
+			carCamera.height = 0.8f;
 		}
 		else
 		{
-			jsScript.distance = 2f;
-			jsScript.height = 0.7f;
+			carCamera.distance = 2f;
+			carCamera.height = 0.7f;
 		}
-		// cc 0 matches the near chase distance and height set just above, which CameraClick treats
-		// as its first mode.
-		cc=0;
+		// cameraMode 0 matches the near chase distance and height set just above, which CameraClick
+		// treats as its first mode.
+		cameraMode=0;
 		lifex = 1f;
 		wait = true;
 		
@@ -482,9 +482,9 @@ public class PlayArea : MonoBehaviour
 			tr.gameObject.SetActive(false);
 		}
 		
-		int temp1 = PlayerPrefs.GetInt("ParkingPlace");
-		temp1--;
-		LevelCheckPoints[temp1].gameObject.SetActive(true);
+		int levelIndex = PlayerPrefs.GetInt("ParkingPlace");
+		levelIndex--;
+		LevelCheckPoints[levelIndex].gameObject.SetActive(true);
 		
 		FindCharacter();
 		
@@ -494,214 +494,214 @@ public class PlayArea : MonoBehaviour
 		
 		//Giving time according to Level 
 		int mycar = PlayerPrefs.GetInt("MyCar");
-		int park1 = PlayerPrefs.GetInt("ParkingPlace");
-		GameObject add1 = GameObject.Find("MainCamera");
-		GameOver show1 = add1.GetComponent<GameOver>();
-		GameObject forSound12 = GameObject.Find("forSound");
-		BGSound sound12 = forSound12.GetComponent<BGSound>();
+		int level = PlayerPrefs.GetInt("ParkingPlace");
+		GameObject mainCamera = GameObject.Find("MainCamera");
+		GameOver gameOver = mainCamera.GetComponent<GameOver>();
+		GameObject soundObject = GameObject.Find("forSound");
+		BGSound bgSound = soundObject.GetComponent<BGSound>();
 		// Each level sets the same countdown, in seconds, on i, on GameOver.tTime and on
 		// starscore, plus a fixed start pose. For example, 75 shows as 01:15. A "ParkingPlace"
 		// outside 1 to 20 matches no branch and keeps the old time and position.
-		if(park1 == 1)
+		if(level == 1)
 		{
 			i = 75;
-			show1.tTime = 75;
-			show1.starscore=75;
+			gameOver.tTime = 75;
+			gameOver.starscore=75;
 			UserCar[mycar].transform.position = new Vector3(-28.36f,-6.49f,31.72f);
 			UserCar[mycar].transform.rotation = Quaternion.Euler(0f, 180f, 0f);
 			CarDriver m = UserCar[mycar].gameObject.GetComponent<CarDriver>();
-			sound12.MAXSPEED = m.topSpeed;
+			bgSound.MAXSPEED = m.topSpeed;
 		}
-		else if(park1 == 2)
+		else if(level == 2)
 		{
 			i = 80;
-			show1.tTime = 80;
-			show1.starscore=80;
+			gameOver.tTime = 80;
+			gameOver.starscore=80;
 			UserCar[mycar].transform.position = new Vector3(-6.77f,-6.49f,20.03f);
 			UserCar[mycar].transform.rotation = Quaternion.Euler(0f, 180f, 0f);
 			CarDriver m = UserCar[mycar].gameObject.GetComponent<CarDriver>();
-			sound12.MAXSPEED = m.topSpeed;
+			bgSound.MAXSPEED = m.topSpeed;
 		}
-		else if(park1 == 3)
+		else if(level == 3)
 		{
 			i = 95;
-			show1.tTime = 95;
-			show1.starscore=95;
+			gameOver.tTime = 95;
+			gameOver.starscore=95;
 			UserCar[mycar].transform.position = new Vector3(-17.54f,-6.49f,-4.37f);
 			UserCar[mycar].transform.rotation = Quaternion.Euler(0f, 90f, 0f);
 			CarDriver m = UserCar[mycar].gameObject.GetComponent<CarDriver>();
-			sound12.MAXSPEED = m.topSpeed;
+			bgSound.MAXSPEED = m.topSpeed;
 		}
-		else if(park1 == 4)
+		else if(level == 4)
 		{
 			i = 115;
-			show1.tTime = 115;
-			show1.starscore=115;
+			gameOver.tTime = 115;
+			gameOver.starscore=115;
 			UserCar[mycar].transform.position = new Vector3(-49.97f,-6.49f,-11.38f);
 			UserCar[mycar].transform.rotation = Quaternion.Euler(0f, 0f, 0f);
 			CarDriver m = UserCar[mycar].gameObject.GetComponent<CarDriver>();
-			sound12.MAXSPEED = m.topSpeed;
+			bgSound.MAXSPEED = m.topSpeed;
 		}
-		else if(park1 == 5)
+		else if(level == 5)
 		{
 			i = 103;
-			show1.tTime = 103;
-			show1.starscore=103;
+			gameOver.tTime = 103;
+			gameOver.starscore=103;
 			UserCar[mycar].transform.position = new Vector3(-27.153f,-6.49f,-11.38f);
 			UserCar[mycar].transform.rotation = Quaternion.Euler(0f, 180f, 0f);
 			CarDriver m = UserCar[mycar].gameObject.GetComponent<CarDriver>();
-			sound12.MAXSPEED = m.topSpeed;
+			bgSound.MAXSPEED = m.topSpeed;
 		}
-		else if(park1 == 6)
+		else if(level == 6)
 		{
 			i = 120;
-			show1.tTime = 120;
-			show1.starscore=120;
+			gameOver.tTime = 120;
+			gameOver.starscore=120;
 			UserCar[mycar].transform.position = new Vector3(-38.4f,-6.49f,2.7f);
 			UserCar[mycar].transform.rotation = Quaternion.Euler(0f, 90f, 0f);
 			CarDriver m = UserCar[mycar].gameObject.GetComponent<CarDriver>();
-			sound12.MAXSPEED = m.topSpeed;
+			bgSound.MAXSPEED = m.topSpeed;
 		}
 		
-		else if(park1 == 7)
+		else if(level == 7)
 		{
 			i = 142;
-			show1.tTime = 142;
-			show1.starscore=142;
+			gameOver.tTime = 142;
+			gameOver.starscore=142;
 			UserCar[mycar].transform.position = new Vector3(-19.164f,-6.5f,24.34f);
 			UserCar[mycar].transform.rotation = Quaternion.Euler(0f, 90f, 0f);
 			CarDriver m = UserCar[mycar].gameObject.GetComponent<CarDriver>();
-			sound12.MAXSPEED = m.topSpeed;
+			bgSound.MAXSPEED = m.topSpeed;
 		}
-		else if(park1 == 8)
+		else if(level == 8)
 		{
 			i = 130;
-			show1.tTime = 130;
-			show1.starscore=130;
+			gameOver.tTime = 130;
+			gameOver.starscore=130;
 			UserCar[mycar].transform.position = new Vector3(50.61f,-6.5f,-38.4f);
 			UserCar[mycar].transform.rotation = Quaternion.Euler(0f, 180f, 0f);
 			CarDriver m = UserCar[mycar].gameObject.GetComponent<CarDriver>();
-			sound12.MAXSPEED = m.topSpeed;
+			bgSound.MAXSPEED = m.topSpeed;
 		}
-		else if(park1 == 9)
+		else if(level == 9)
 		{
 			i = 173;
-			show1.tTime = 173;
-			show1.starscore=173;
+			gameOver.tTime = 173;
+			gameOver.starscore=173;
 			UserCar[mycar].transform.position = new Vector3(39.68f,-6.5f,25.57f);
 			UserCar[mycar].transform.rotation = Quaternion.Euler(0f, 270f, 0f);
 			CarDriver m = UserCar[mycar].gameObject.GetComponent<CarDriver>();
-			sound12.MAXSPEED = m.topSpeed;
+			bgSound.MAXSPEED = m.topSpeed;
 		}
-		else if(park1 == 10)
+		else if(level == 10)
 		{
 			i = 180;
-			show1.tTime = 180;
-			show1.starscore=180;
+			gameOver.tTime = 180;
+			gameOver.starscore=180;
 			UserCar[mycar].transform.position = new Vector3(-6.87f,-6.5f,49.78f);
 			UserCar[mycar].transform.rotation = Quaternion.Euler(0f, 180f, 0f);
 			CarDriver m = UserCar[mycar].gameObject.GetComponent<CarDriver>();
-			sound12.MAXSPEED = m.topSpeed;
+			bgSound.MAXSPEED = m.topSpeed;
 		}
-		else if(park1 == 11)
+		else if(level == 11)
 		{
 			i = 150;
-			show1.tTime = 150;
-			show1.starscore=150;
+			gameOver.tTime = 150;
+			gameOver.starscore=150;
 			UserCar[mycar].transform.position = new Vector3(-18.15f,-6.5f,38.63f);
 			UserCar[mycar].transform.rotation = Quaternion.Euler(0f, 90f, 0f);
 			CarDriver m = UserCar[mycar].gameObject.GetComponent<CarDriver>();
-			sound12.MAXSPEED = m.topSpeed;
+			bgSound.MAXSPEED = m.topSpeed;
 		}
-		else if(park1 == 12)
+		else if(level == 12)
 		{
 			i = 180;
-			show1.tTime = 180;
-			show1.starscore=180;
+			gameOver.tTime = 180;
+			gameOver.starscore=180;
 			UserCar[mycar].transform.position = new Vector3(-30.42f,-6.5f,-44.02f);
 			UserCar[mycar].transform.rotation = Quaternion.Euler(0f, 90f, 0f);
 			CarDriver m = UserCar[mycar].gameObject.GetComponent<CarDriver>();
-			sound12.MAXSPEED = m.topSpeed;
+			bgSound.MAXSPEED = m.topSpeed;
 		}
-		else if(park1 == 13)
+		else if(level == 13)
 		{
 			i = 196;
-			show1.tTime = 196;
-			show1.starscore=196;
+			gameOver.tTime = 196;
+			gameOver.starscore=196;
 			UserCar[mycar].transform.position = new Vector3(-18.37f,-6.5f,-33.12f);
 			UserCar[mycar].transform.rotation = Quaternion.Euler(0f, 90f, 0f);
 			CarDriver m = UserCar[mycar].gameObject.GetComponent<CarDriver>();
-			sound12.MAXSPEED = m.topSpeed;
+			bgSound.MAXSPEED = m.topSpeed;
 		}
-		else if(park1 == 14)
+		else if(level == 14)
 		{
 			i = 200;
-			show1.tTime = 200;
-			show1.starscore=200;
+			gameOver.tTime = 200;
+			gameOver.starscore=200;
 			UserCar[mycar].transform.position = new Vector3(-5.536f,-6.5f,-0.2f);
 			UserCar[mycar].transform.rotation = Quaternion.Euler(0f, 0f, 0f);
 			CarDriver m = UserCar[mycar].gameObject.GetComponent<CarDriver>();
-			sound12.MAXSPEED = m.topSpeed;
+			bgSound.MAXSPEED = m.topSpeed;
 		}
-		else if(park1 == 15)
+		else if(level == 15)
 		{
 			i = 210;
-			show1.tTime = 210;
-			show1.starscore=210;
+			gameOver.tTime = 210;
+			gameOver.starscore=210;
 			UserCar[mycar].transform.position = new Vector3(25.42f,-6.5f,-24.3f);
 			UserCar[mycar].transform.rotation = Quaternion.Euler(0f, 180f, 0f);
 			CarDriver m = UserCar[mycar].gameObject.GetComponent<CarDriver>();
-			sound12.MAXSPEED = m.topSpeed;
+			bgSound.MAXSPEED = m.topSpeed;
 		}
-		else if(park1 == 16)
+		else if(level == 16)
 		{
 			i = 232;
-			show1.tTime = 232;
-			show1.starscore=232;
+			gameOver.tTime = 232;
+			gameOver.starscore=232;
 			UserCar[mycar].transform.position = new Vector3(-27.06f,-6.5f,-26.05f);
 			UserCar[mycar].transform.rotation = Quaternion.Euler(0f, 0f, 0f);
 			CarDriver m = UserCar[mycar].gameObject.GetComponent<CarDriver>();
-			sound12.MAXSPEED = m.topSpeed;
+			bgSound.MAXSPEED = m.topSpeed;
 		}
-		else if(park1 == 17)
+		else if(level == 17)
 		{
 			i = 236;
-			show1.tTime = 236;
-			show1.starscore=236;
+			gameOver.tTime = 236;
+			gameOver.starscore=236;
 			UserCar[mycar].transform.position = new Vector3(-41.77f,-6.5f,-17.75f);
 			UserCar[mycar].transform.rotation = Quaternion.Euler(0f, 90f, 0f);
 			CarDriver m = UserCar[mycar].gameObject.GetComponent<CarDriver>();
-			sound12.MAXSPEED = m.topSpeed;
+			bgSound.MAXSPEED = m.topSpeed;
 		}
-		else if(park1 == 18)
+		else if(level == 18)
 		{
 			i = 222;
-			show1.tTime = 222;
-			show1.starscore=222;
+			gameOver.tTime = 222;
+			gameOver.starscore=222;
 			UserCar[mycar].transform.position = new Vector3(44.82f,-6.5f,-18.72f);
 			UserCar[mycar].transform.rotation = Quaternion.Euler(0f, 90f, 0f);
 			CarDriver m = UserCar[mycar].gameObject.GetComponent<CarDriver>();
-			sound12.MAXSPEED = m.topSpeed;
+			bgSound.MAXSPEED = m.topSpeed;
 		}
-		else if(park1 == 19)
+		else if(level == 19)
 		{
 			i = 265;
-			show1.tTime = 265;
-			show1.starscore=265;
+			gameOver.tTime = 265;
+			gameOver.starscore=265;
 			UserCar[mycar].transform.position = new Vector3(3.4f,-6.5f,2.8f);
 			UserCar[mycar].transform.rotation = Quaternion.Euler(0f, 90f, 0f);
 			CarDriver m = UserCar[mycar].gameObject.GetComponent<CarDriver>();
-			sound12.MAXSPEED = m.topSpeed;
+			bgSound.MAXSPEED = m.topSpeed;
 		}
-		else if(park1 == 20)
+		else if(level == 20)
 		{
 			i = 265;
-			show1.tTime = 265;
-			show1.starscore=265;
+			gameOver.tTime = 265;
+			gameOver.starscore=265;
 			UserCar[mycar].transform.position = new Vector3(7.17f,-6.5f,8.1f);
 			UserCar[mycar].transform.rotation = Quaternion.Euler(0f, 0f, 0f);
 			CarDriver m = UserCar[mycar].gameObject.GetComponent<CarDriver>();
-			sound12.MAXSPEED = m.topSpeed;
+			bgSound.MAXSPEED = m.topSpeed;
 		}
 		
 		// :For CameraPosition Change
@@ -711,8 +711,8 @@ public class PlayArea : MonoBehaviour
 		transform.position = new Vector3(pos.x,pos.y+3f,pos.z);
 		transform.rotation = UserCar[PlayerPrefs.GetInt("MyCar")].transform.rotation;
 		
-		int txvm = PlayerPrefs.GetInt("soundImage");
-		if(txvm != 1)
+		int soundImage = PlayerPrefs.GetInt("soundImage");
+		if(soundImage != 1)
 		{
 			GameObject forSound = GameObject.Find("forSound");
 			BGSound sound = forSound.GetComponent<BGSound>();
@@ -730,16 +730,16 @@ public class PlayArea : MonoBehaviour
 	void FindObjectTransform()
 	{
 		//getting
-		int temp1 = PlayerPrefs.GetInt("ParkingPlace");
-		temp1--;
-		Target = LevelCheckPoints[temp1].GetComponentsInChildren<Transform>();
+		int levelIndex = PlayerPrefs.GetInt("ParkingPlace");
+		levelIndex--;
+		Target = LevelCheckPoints[levelIndex].GetComponentsInChildren<Transform>();
 		// creating instance
 		Points = new List<Transform>();
 		foreach (Transform item in Target)
 		{ 
 			if (item.name == "wall")
 			{ 
-				Target = LevelCheckPoints[temp1].GetComponentsInChildren<Transform>();
+				Target = LevelCheckPoints[levelIndex].GetComponentsInChildren<Transform>();
 				Points.Add(item);
 			}
 		} 
@@ -759,16 +759,16 @@ public class PlayArea : MonoBehaviour
 	void FindCharacter()
 	{
 		//getting
-		int temp1 = PlayerPrefs.GetInt("ParkingPlace");
-		temp1--;
-		Target = LevelCheckPoints[temp1].GetComponentsInChildren<Transform>();
+		int levelIndex = PlayerPrefs.GetInt("ParkingPlace");
+		levelIndex--;
+		Target = LevelCheckPoints[levelIndex].GetComponentsInChildren<Transform>();
 		// creating instance
 		Characters = new List<Transform>();
 		foreach (Transform item in Target)
 		{ 
 			if (item.name == "Character")
 			{ 
-				Target = LevelCheckPoints[temp1].GetComponentsInChildren<Transform>();
+				Target = LevelCheckPoints[levelIndex].GetComponentsInChildren<Transform>();
 				Characters.Add(item);
 			}
 		} 
@@ -809,11 +809,11 @@ public class PlayArea : MonoBehaviour
 		if(ChangeTargetTransform == Points.Count-1)
 		{
 			Points[ChangeTargetTransform].gameObject.SetActive(false);
-			GameObject add12 = GameObject.Find("MainCamera");
+			GameObject mainCamera = GameObject.Find("MainCamera");
 			
 			StopCoroutine("GoTimer");
-			GameOver show12 = add12.GetComponent<GameOver>();
-			show12.gameover();
+			GameOver gameOver = mainCamera.GetComponent<GameOver>();
+			gameOver.gameover();
 			levelUpValueSet();
 			
 			UserCar[PlayerPrefs.GetInt("MyCar")].GetComponent<CarDriver>().breakCar();
@@ -856,9 +856,9 @@ public class PlayArea : MonoBehaviour
 			{
 				LevelFailedAlert.enabled = true;
 				StopCoroutine("GoTimer");
-				GameObject add1 = GameObject.Find("Add");
-				GoogleMobileAdsDemoScript show1 = add1.GetComponent<GoogleMobileAdsDemoScript>();
-				show1.showI();
+				GameObject add = GameObject.Find("Add");
+				GoogleMobileAdsDemoScript show = add.GetComponent<GoogleMobileAdsDemoScript>();
+				show.showI();
 				Time.timeScale = 0;
 				
 			}
@@ -928,8 +928,8 @@ public class PlayArea : MonoBehaviour
 	{
 		// A value of 1 in "sound1" mutes button clicks. The same rule applies to "soundImage" for
 		// music and engine.
-		int soundImage2 = PlayerPrefs.GetInt("sound1");
-		if(soundImage2 != 1)
+		int sound1 = PlayerPrefs.GetInt("sound1");
+		if(sound1 != 1)
 		{
 			GameObject forSound = GameObject.Find("forSound");
 			BGSound sound = forSound.GetComponent<BGSound>();
@@ -1020,11 +1020,10 @@ public class PlayArea : MonoBehaviour
 		// back by ResetMe.
 		for(int i=1;i<9;i++)
 		{
-			string j = ""+i;
-			GameObject ReCar = GameObject.Find("ALL_AI_CARS/AI_Car"+j);
-			AICar AiCa = ReCar.GetComponent<AICar>();
-			AiCa.GetComponent<Rigidbody>().velocity = Vector3.zero;
-			AiCa.ResetMe();
+			GameObject carObject = GameObject.Find("ALL_AI_CARS/AI_Car"+i);
+			AICar aiCar = carObject.GetComponent<AICar>();
+			aiCar.GetComponent<Rigidbody>().velocity = Vector3.zero;
+			aiCar.ResetMe();
 		}
 	}
 	public void HomeClick()
@@ -1070,15 +1069,15 @@ public class PlayArea : MonoBehaviour
 	/// </summary>
 	public void levelUpValueSet()
 	{
-		int cs = PlayerPrefs.GetInt("ParkingPlace");
-		if(cs == 20){
+		int level = PlayerPrefs.GetInt("ParkingPlace");
+		if(level == 20){
 			return;
 		}
-		PlayerPrefs.SetInt("ParkingPlace", (cs+1));
-		int u = PlayerPrefs.GetInt("unlockLevel");
-		if(cs+1 > u)
+		PlayerPrefs.SetInt("ParkingPlace", (level+1));
+		int unlockLevel = PlayerPrefs.GetInt("unlockLevel");
+		if(level+1 > unlockLevel)
 		{
-			PlayerPrefs.SetInt("unlockLevel", u+1);
+			PlayerPrefs.SetInt("unlockLevel", unlockLevel+1);
 		}
 	}
 	
@@ -1088,10 +1087,10 @@ public class PlayArea : MonoBehaviour
 		ClickSound();
 		// Level completion advanced "ParkingPlace" unless the level just finished was the last, whose
 		// checkpoints are still the active ones; stepping back one replays the level just finished.
-		int tempsunlockLevel = PlayerPrefs.GetInt("ParkingPlace");
-		if(!LevelCheckPoints[tempsunlockLevel-1].gameObject.activeSelf)
-			tempsunlockLevel--;
-		PlayerPrefs.SetInt("ParkingPlace", tempsunlockLevel);
+		int level = PlayerPrefs.GetInt("ParkingPlace");
+		if(!LevelCheckPoints[level-1].gameObject.activeSelf)
+			level--;
+		PlayerPrefs.SetInt("ParkingPlace", level);
 		LevelCompletedAlert.enabled = false;
 		GeneralDeclaration();
 		//To avoid other car coming if reset car while change camera
@@ -1109,10 +1108,10 @@ public class PlayArea : MonoBehaviour
 	{
 		ClickSound();
 		//getting
-		int mycar123 = PlayerPrefs.GetInt("MyCar");
+		int myCar = PlayerPrefs.GetInt("MyCar");
 		
-		CarDriver panda = UserCar[mycar123].GetComponent<CarDriver>();
-		panda.ResetCar();
+		CarDriver driver = UserCar[myCar].GetComponent<CarDriver>();
+		driver.ResetCar();
 	}
 	
 	/// <summary>
@@ -1123,29 +1122,29 @@ public class PlayArea : MonoBehaviour
 	public void CameraClick()
 	{
 		ClickSound();
-		if(cc == 0 )
+		if(cameraMode == 0 )
 		{
 			foreach(Camera cam in CameraFront)
 			{
 				cam.enabled = false;
 			}
 			
-				jsScript = GetComponent<CarCamera>();
+				carCamera = GetComponent<CarCamera>();
 				
 			if(PlayerPrefs.GetInt("MyCar") == 2 || PlayerPrefs.GetInt("MyCar") == 3)
 			{
-				jsScript.distance = 4f;
-				jsScript.height = 2f;
+				carCamera.distance = 4f;
+				carCamera.height = 2f;
 			}
 			else
 			{
-				jsScript.distance = 3f;
-				jsScript.height = 1.5f;
+				carCamera.distance = 3f;
+				carCamera.height = 1.5f;
 			}
 			
-			cc=1;
+			cameraMode=1;
 		}
-		else if(cc == 1)
+		else if(cameraMode == 1)
 		{
 			foreach(Camera cam in CameraFront)
 			{
@@ -1154,29 +1153,29 @@ public class PlayArea : MonoBehaviour
 			
 			CameraFront[PlayerPrefs.GetInt("MyCar")].enabled = true;
 			
-			cc=2;
+			cameraMode=2;
 		}
-		else if(cc == 2)
+		else if(cameraMode == 2)
 		{
 			foreach(Camera cam in CameraFront)
 			{
 				cam.enabled = false;
 			}
 			
-				jsScript = GetComponent<CarCamera>();
+				carCamera = GetComponent<CarCamera>();
 				
 			if(PlayerPrefs.GetInt("MyCar") == 2 || PlayerPrefs.GetInt("MyCar") == 3)
 			{
-				jsScript.distance = 2.5f;
-				jsScript.height = 0.8f;
+				carCamera.distance = 2.5f;
+				carCamera.height = 0.8f;
 			}
 			else
 			{
-				jsScript.distance = 2f;
-				jsScript.height = 0.7f;
+				carCamera.distance = 2f;
+				carCamera.height = 0.7f;
 			}
 			
-			cc=0;
+			cameraMode=0;
 		}
 		//:END OF CHANGE CAMERA:	
 	}
@@ -1190,17 +1189,17 @@ public class PlayArea : MonoBehaviour
 		if(ReverseDown)
 		{
 			Reverse.rectTransform.pivot = new Vector2(0.5f, 1.1f);
-			int mycar123 = PlayerPrefs.GetInt("MyCar");
-			CarDriver panda = UserCar[mycar123].GetComponent<CarDriver>();
-			panda.reverse = true;
+			int myCar = PlayerPrefs.GetInt("MyCar");
+			CarDriver driver = UserCar[myCar].GetComponent<CarDriver>();
+			driver.reverse = true;
 			ReverseDown = false;
 		}
 		else
 		{
 			Reverse.rectTransform.pivot = new Vector2(0.5f, -0.1f);
-			int mycar123 = PlayerPrefs.GetInt("MyCar");
-			CarDriver panda = UserCar[mycar123].GetComponent<CarDriver>();
-			panda.reverse = false;
+			int myCar = PlayerPrefs.GetInt("MyCar");
+			CarDriver driver = UserCar[myCar].GetComponent<CarDriver>();
+			driver.reverse = false;
 			ReverseDown = true;
 		}
 	}

@@ -34,8 +34,8 @@ public class SelectCar : MonoBehaviour
 		// Show first item
 		ShowID(0);
 		
-		int checkLogin = PlayerPrefs.GetInt("FCheck");
-		if(checkLogin == 0)
+		int firstCheck = PlayerPrefs.GetInt("FCheck");
+		if(firstCheck == 0)
 		{
 		   // On first run the three writes below overwrite the keys musicOnOff just stored, so
 		   // first run ends with "sound1" and "soundImage" at 0.
@@ -82,9 +82,9 @@ public class SelectCar : MonoBehaviour
 	//-------------------------------------------------------------------
 	private void ClickSound()
 	{
-	  int checkLogin = PlayerPrefs.GetInt("sound1");
+	  int sound1 = PlayerPrefs.GetInt("sound1");
 	   // Clicks play only while "sound1" is not 1, so turning music off also mutes button clicks.
-	   if(checkLogin != 1)
+	   if(sound1 != 1)
 	   {
 		GameObject go = GameObject.Find("forSound");
 		BGSound bgso = go.GetComponent<BGSound>();
